@@ -501,7 +501,7 @@ namespace DagsAvslut
         private void UpdateViewForSimpleOrMulti()
         {
             bool isNets = Properties.Settings.Default.TerminalType == (int)TerminalType.Nets;
-            bool isVerifone = Properties.Settings.Default.TerminalType == (int)TerminalType.VerifonDB;
+            bool isVerifone = Properties.Settings.Default.TerminalType == (int)TerminalType.Verifone;
 
             bool enableMerchant = false;
             
