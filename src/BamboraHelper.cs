@@ -76,11 +76,9 @@ namespace DagsAvslut
                     request.SalesLocationID = CustomerIDFromString(customerID);
                 }
 
+                _callbackSettleReady = new AutoResetEvent(false);
                 SendRequest(request);
 
-                // The event is created after SendRequest, so a DialogRequest arriving before this
-                // line would call Set on a null or disposed event.
-                _callbackSettleReady = new AutoResetEvent(false);
                 // Waits with no timeout; if the end-of-transaction dialog never arrives, this
                 // thread blocks indefinitely.
                 if (_callbackSettleReady.WaitOne())
@@ -511,9 +509,9 @@ namespace DagsAvslut
                 CheckCulture();
 
                 GetSalesLocationsRequest request = new GetSalesLocationsRequest();
+                _callbackSalesLocations = new AutoResetEvent(false);
                 SendRequest(request);
 
-                _callbackSalesLocations = new AutoResetEvent(false);
                 // Waits at most ten seconds; on timeout an empty list is returned, not null, so
                 // callers can tell a timeout from a failed connection.
                 _callbackSalesLocations.WaitOne(10000);

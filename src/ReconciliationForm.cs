@@ -500,16 +500,16 @@ namespace DagsAvslut
 
         private void UpdateViewForSimpleOrMulti()
         {
-            bool isNets = Properties.Settings.Default.TerminalType == (int)TerminalType.Nets;
+            bool isBambora = Properties.Settings.Default.TerminalType == (int)TerminalType.Bambora;
             bool isVerifone = Properties.Settings.Default.TerminalType == (int)TerminalType.Verifone;
 
             bool enableMerchant = false;
             
-            if (isNets)
+            if (isBambora)
             {
                 bool isSimple = Properties.Settings.Default.IsSimple;
                 cboMultiIDs.Visible = ! isSimple;
-                // Nets uses a fixed list filled from settings. Verifone below uses a free-text
+                // Bambora uses a fixed list filled from settings. Verifone below uses a free-text
                 // box, and its text is cleared in simple mode so no old id is sent.
                 cboMultiIDs.DropDownStyle = ComboBoxStyle.DropDownList;
                 FillComboItems();

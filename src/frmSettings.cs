@@ -112,13 +112,15 @@ namespace DagsAvslut {
 		}
 
 		/// <summary>
-		/// btnSave has DialogResult OK, so the dialog tries to close after this handler. On a
-		/// failed Bambora check, frmSettings_FormClosing cancels the close and nothing is saved.
+		/// The handler sets DialogResult OK itself, after the check, so the dialog tries to close
+		/// only then (Mono closes as soon as a button's DialogResult is set). On a failed Bambora
+		/// check, frmSettings_FormClosing cancels the close and nothing is saved.
 		/// </summary>
 		private void btnSave_Click(object sender, EventArgs e) {
 			if (cboTerminalType.SelectedIndex == (int)TerminalType.Bambora) {
 				bool settingsOk = VerifyBamboraSettings(txtBamboraIPAddressOrComPort.Text);
 				if (!settingsOk) {
+					DialogResult = DialogResult.OK;
 					return;
 				}
 			}
@@ -132,6 +134,7 @@ namespace DagsAvslut {
 			DagsAvslut.Properties.Settings.Default.VerifoneIPAddress = txtVerifoneIPAddress.Text;
 			DagsAvslut.Properties.Settings.Default.VerifoneIsSimple = rbVerifoneSimple.Checked;
 			DagsAvslut.Properties.Settings.Default.Save();
+			DialogResult = DialogResult.OK;
 		}
 
 		private void cboTerminalType_SelectedIndexChanged(object sender, EventArgs e) {
@@ -279,7 +282,6 @@ namespace DagsAvslut {
 			// btnSave
 			// 
 			this.btnSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnSave.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnSave.Location = new System.Drawing.Point(344, 263);
 			this.btnSave.Name = "btnSave";
 			this.btnSave.Size = new System.Drawing.Size(75, 23);

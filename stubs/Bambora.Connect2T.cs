@@ -129,7 +129,7 @@ namespace Bambora.Connect2T
                 answers.Add(new Response("DialogRequest") { Result = 0, DialogId = 139, DialogType = 8 });
             }
 
-            new Thread(() =>
+            Thread terminal = new Thread(() =>
             {
                 foreach (Response answer in answers)
                 {
@@ -138,7 +138,10 @@ namespace Bambora.Connect2T
                         _requestCallback(this, new MessageReceivedArgs(answer));
                     }
                 }
-            }) { IsBackground = true }.Start();
+            }) { IsBackground = true };
+            terminal.Start();
+            // The terminal answers before SendRequest returns, as one on a fast network can.
+            terminal.Join();
         }
 
         public void Dispose()

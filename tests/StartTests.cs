@@ -9,7 +9,7 @@ namespace DagsAvslut.Tests
     {
         public StartTests()
         {
-            Settings.Default.Reset();
+            User.FreshSettings(-1);
         }
 
         private static void RunProgram()
@@ -32,7 +32,7 @@ namespace DagsAvslut.Tests
                     title = form.Text;
                     form.Close();
                 }
-            }))
+            }, true))
             {
                 RunProgram();
             }

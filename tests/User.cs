@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DagsAvslut.Properties;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,20 +14,37 @@ using Xunit;
 namespace DagsAvslut.Tests
 {
     /// <summary>
-    /// Plays the user of the program's windows: each window that opens is handed once to the
-    /// test's answer on its own thread, and the text of every message box is kept.
+    /// Plays the user of the program's windows: each modal window that opens (with everyWindow,
+    /// each window) is handed once to the test's answer on its own thread, and the text of every
+    /// message box is kept. What the answer throws is thrown again by Dispose.
     /// </summary>
     sealed class User : IDisposable
     {
         public readonly List<string> Messages = new List<string>();
         private readonly HashSet<Form> _seen = new HashSet<Form>();
         private readonly Action<Form> _answer;
+        private readonly bool _everyWindow;
         private readonly System.Threading.Timer _watch;
+        private Exception _failure;
 
-        public User(Action<Form> answer)
+        public User(Action<Form> answer, bool everyWindow = false)
         {
             _answer = answer;
+            _everyWindow = everyWindow;
             _watch = new System.Threading.Timer(Look, null, 100, 100);
+        }
+
+        /// <summary>
+        /// Saves every setting at its default, as on a new install, but for the terminal type.
+        /// </summary>
+        public static void FreshSettings(int terminalType)
+        {
+            foreach (SettingsProperty property in Settings.Default.Properties)
+            {
+                Settings.Default[property.Name] = TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString((string)property.DefaultValue);
+            }
+            Settings.Default.TerminalType = terminalType;
+            Settings.Default.Save();
         }
 
         /// <summary>
@@ -98,7 +118,7 @@ namespace DagsAvslut.Tests
             {
                 lock (_seen)
                 {
-                    if (!form.Visible || !form.IsHandleCreated || !_seen.Add(form))
+                    if (!form.Visible || !form.IsHandleCreated || !(form.Modal || _everyWindow) || !_seen.Add(form))
                     {
                         continue;
                     }
@@ -128,12 +148,23 @@ namespace DagsAvslut.Tests
                     Messages.Add(message);
                 }
             }
-            _answer(form);
+            try
+            {
+                _answer(form);
+            }
+            catch (Exception ex)
+            {
+                _failure = _failure ?? ex;
+            }
         }
 
         public void Dispose()
         {
             _watch.Dispose();
+            if (_failure != null)
+            {
+                throw new Exception("The answer failed", _failure);
+            }
         }
     }
 }
