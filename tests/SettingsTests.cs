@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DagsAvslut.Properties;
@@ -11,14 +10,6 @@ namespace DagsAvslut.Tests
         public SettingsTests()
         {
             User.FreshSettings((int)TerminalType.Nets);
-        }
-
-        internal static ReconciliationForm OpenMainWindow()
-        {
-            ReconciliationForm main = new ReconciliationForm();
-            main.Show();
-            User.WaitFor(() => main.Visible);
-            return main;
         }
 
         private static void ChangeSettings(ReconciliationForm main)
@@ -41,7 +32,7 @@ namespace DagsAvslut.Tests
                 User.Find<RadioButton>(form, "rbVerifoneMulti").Checked = true;
                 User.Press(form, "OK");
             }))
-            using (ReconciliationForm main = OpenMainWindow())
+            using (ReconciliationForm main = User.OpenMainWindow())
             {
                 Assert.True(User.Find<NumericUpDown>(main, "nudMerchantNo").Visible);
                 ChangeSettings(main);
@@ -69,7 +60,7 @@ namespace DagsAvslut.Tests
                 User.Find<TextBox>(form, "txtVerifoneIPAddress").Text = "127.0.0.1";
                 User.Press(form, "Avbryt");
             }))
-            using (ReconciliationForm main = OpenMainWindow())
+            using (ReconciliationForm main = User.OpenMainWindow())
             {
                 ChangeSettings(main);
             }
@@ -96,7 +87,7 @@ namespace DagsAvslut.Tests
                     User.Press(form, "OK");
                 }
             }))
-            using (ReconciliationForm main = OpenMainWindow())
+            using (ReconciliationForm main = User.OpenMainWindow())
             {
                 ChangeSettings(main);
                 Assert.Equal(new[] { "Kan inte hämta inställningar från terminalen.\nVänligen försök igen." }, user.Messages);
@@ -125,7 +116,7 @@ namespace DagsAvslut.Tests
                     User.Press(form, "OK");
                 }
             }))
-            using (ReconciliationForm main = OpenMainWindow())
+            using (ReconciliationForm main = User.OpenMainWindow())
             {
                 ChangeSettings(main);
 

@@ -15,12 +15,14 @@ namespace DagsAvslut.Tests
 {
     /// <summary>
     /// Plays the user of the program's windows: each modal window that opens (with everyWindow,
-    /// each window) is handed once to the test's answer on its own thread, and the text of every
-    /// message box is kept. What the answer throws is thrown again by Dispose.
+    /// each window) is handed once to the test's answer on its own thread; the title of every
+    /// window and the text of every message box are kept. What the answer throws is thrown again
+    /// by Dispose.
     /// </summary>
     sealed class User : IDisposable
     {
         public readonly List<string> Messages = new List<string>();
+        public readonly List<string> Titles = new List<string>();
         private readonly HashSet<Form> _seen = new HashSet<Form>();
         private readonly Action<Form> _answer;
         private readonly bool _everyWindow;
@@ -45,6 +47,14 @@ namespace DagsAvslut.Tests
             }
             Settings.Default.TerminalType = terminalType;
             Settings.Default.Save();
+        }
+
+        public static ReconciliationForm OpenMainWindow()
+        {
+            ReconciliationForm main = new ReconciliationForm();
+            main.Show();
+            WaitFor(() => main.Visible);
+            return main;
         }
 
         /// <summary>
@@ -141,9 +151,10 @@ namespace DagsAvslut.Tests
                 return;
             }
             string message = MessageOf(form);
-            if (message != null)
+            lock (Messages)
             {
-                lock (Messages)
+                Titles.Add(form.Text);
+                if (message != null)
                 {
                     Messages.Add(message);
                 }
