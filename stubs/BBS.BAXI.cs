@@ -79,10 +79,10 @@ namespace BBS.BAXI
         /// </summary>
         public int Administration(AdministrationArgs args)
         {
-            if (!_open || (args.AdminCode != ClearPrintBufferCode && args.AdminCode != ReconciliationCode))
+            if (args.AdminCode != ClearPrintBufferCode && args.AdminCode != ReconciliationCode)
             {
-                MethodRejectCode = _open ? 2 : 1;
-                MethodRejectInfo = _open ? "Unknown admin code " + args.AdminCode : "Terminal not open";
+                MethodRejectCode = 2;
+                MethodRejectInfo = "Unknown admin code " + args.AdminCode;
                 return 1;
             }
             Answer(() =>

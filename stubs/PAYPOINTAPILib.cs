@@ -53,10 +53,6 @@ namespace PAYPOINTAPILib
         /// </summary>
         public int startAdmin(int adminCode)
         {
-            if (_ipAddress == null)
-            {
-                return 130;
-            }
             if (adminCode != ReconciliationCode)
             {
                 return 115;
