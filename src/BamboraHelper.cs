@@ -79,9 +79,9 @@ namespace DagsAvslut
                 _callbackSettleReady = new AutoResetEvent(false);
                 SendRequest(request);
 
-                // Waits with no timeout; if the end-of-transaction dialog never arrives, this
-                // thread blocks indefinitely.
-                if (_callbackSettleReady.WaitOne())
+                // Waits at most five minutes; if the end-of-transaction dialog never arrives, the
+                // settlement counts as failed.
+                if (_callbackSettleReady.WaitOne(300000))
                 {
                     if (!_terminalError)
                     {
@@ -137,10 +137,11 @@ namespace DagsAvslut
         /// </summary>
         private bool OpenTerminal(string ipAddressOrComPort = null, bool showErrorMessages = true)
         {
-            // Flags are reset per connection because callbacks from an earlier session would
-            // otherwise leave them set.
+            // Flags and the last sales locations are reset per connection because callbacks from
+            // an earlier session would otherwise leave them set.
             _terminalError = false;
             _runMaintenance = false;
+            _salesLocations = null;
 
             TerminalConfig config = GetTerminalConfig(ipAddressOrComPort);
             string connectionSetup;
@@ -334,9 +335,9 @@ namespace DagsAvslut
             Response response = e.GetData();
             string str;
 
-            // An error dialog is shown whenever Result renders as non-empty text; a null Result
-            // renders as empty and is ignored.
-            if (response.Result.ToString() != "")
+            // An error dialog is shown for a non-zero Result; zero (success) and null are
+            // ignored.
+            if (response.Result.GetValueOrDefault() != 0)
             {
                 str = "MessageInfo: " + e.GetMessageInfo() + "\nResult = " + response.Result + "\n";
                 DialogService.ShowError(str);
@@ -378,9 +379,8 @@ namespace DagsAvslut
             // Pauses two seconds before disposing so the terminal can finish its last exchange.
             Thread.Sleep(2000);
 
-            // The connection is disposed only while it reports as connected; otherwise the
-            // reference is kept.
-            if (_terminal != null && _terminal.ConnectionStatus)
+            // The connection is disposed whether or not it still reports as connected.
+            if (_terminal != null)
             {
                 _terminal.Dispose();
                 _terminal = null;

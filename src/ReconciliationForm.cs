@@ -171,6 +171,7 @@ namespace DagsAvslut
                 Print("Det gick inte att öppna betalterminalen. Kontrollera att inget annat program använder terminalen, samt att rätt Baxi.ini finns tillgänglig i programmets startmapp", true);
                 Print("Method reject code: " + _terminal.MethodRejectCode, true);
                 Print("Method reject info: " + _terminal.MethodRejectInfo, true);
+                CloseTerminal();
                 InProgress = false;
             }
         }
@@ -322,7 +323,7 @@ namespace DagsAvslut
                 }
                 else
                 {
-                    System.Diagnostics.Debug.Fail("Handle sad path");
+                    EndRejectedRun("Betalterminalen avvisade kommandot för dagsavslut.");
                 }
 
             }
@@ -403,9 +404,23 @@ namespace DagsAvslut
                 }
                 else
                 {
-                    System.Diagnostics.Debug.Fail("Handle sad path");
+                    EndRejectedRun("Betalterminalen avvisade kommandot att rensa skrivarbufferten.");
                 }
             }
+        }
+
+        /// <summary>
+        /// A refused command gets no TerminalReady, so the run ends here: the reject is reported,
+        /// the terminal closed and the chain begins at Open again on the next start.
+        /// </summary>
+        private void EndRejectedRun(string message)
+        {
+            Print(message, true);
+            Print("Method reject code: " + _terminal.MethodRejectCode, true);
+            Print("Method reject info: " + _terminal.MethodRejectInfo, true);
+            CloseTerminal();
+            _operation = AttemptedOperation.Open;
+            InProgress = false;
         }
 
         private void terminal_OnLocalMode(object sender, LocalModeEventArgs args)

@@ -24,8 +24,8 @@ namespace DagsAvslut
             _receipt = "";
             if (OpenTerminal())
             {
-                // Start stays disabled until HandleSettleResponse re-enables it, which only
-                // happens when a non-empty receipt comes back.
+                // Start stays disabled until the terminal returns, or until the request fails to
+                // start.
                 _mainForm.EnableButtonStart(false);
                 CheckCulture();
 
@@ -40,15 +40,19 @@ namespace DagsAvslut
 
                     int val = _terminal.startAdmin(12592);
                     // A non-zero return means the request was never started, so no OnReturn is
-                    // expected and the Start button stays disabled.
+                    // expected: the terminal is closed and Start enabled again here.
                     if (val != 0)
                     {
                         DialogService.ShowError("Error calling startTransaction: " + GetErrorText(val));
+                        CloseTerminal();
+                        _mainForm.EnableButtonStart(true);
                     }
                 }
                 catch (Exception ex)
                 {
                     DialogService.ShowError("Ett fel inträffade vid dagsavslut för Verifone: " + ex.Message);
+                    CloseTerminal();
+                    _mainForm.EnableButtonStart(true);
                 }
             }
         }
@@ -218,11 +222,15 @@ namespace DagsAvslut
         private void TreatOnReturn()
         {
             // The normal print buffer holds the settlement receipt; an empty value is treated as
-            // no settlement result, so no success message is shown.
+            // no settlement result, so no success message is shown and Start is enabled again.
             _receipt = _terminal.printNormal;
             if (!String.IsNullOrEmpty(_receipt))
             {
                 HandleSettleResponse();
+            }
+            else
+            {
+                _mainForm.EnableButtonStart(true);
             }
 
             //Close the dll
