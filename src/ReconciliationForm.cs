@@ -19,7 +19,7 @@ namespace DagsAvslut
         private string _operatorId = "0000";
         private AttemptedOperation _operation;
         private string _printoutFileName;
-        private string _testText = "Some text to print.";
+        private string _printoutText = "Some text to print.";
 
         public string OperatorId
         { get { return _operatorId; } }
@@ -95,7 +95,7 @@ namespace DagsAvslut
 
             // The printout buffer is reset for every run; the print handler and the Bambora path
             // both read it, so text from an earlier settlement never reaches the new report.
-            _testText = String.Empty;
+            _printoutText = String.Empty;
 
             // Clear RichTextBox1.
             richTextBox1.Clear();
@@ -351,8 +351,8 @@ namespace DagsAvslut
             WriteToFile(message);
             // An extra blank line follows each entry in the printed buffer. WriteToFile also uses
             // WriteLine, so the file gets the same double spacing.
-            _testText += message;
-            _testText += Environment.NewLine;
+            _printoutText += message;
+            _printoutText += Environment.NewLine;
         }
 
         private void WriteToFile(string text)
@@ -462,19 +462,19 @@ namespace DagsAvslut
 
             // Sets the value of charactersOnPage to the number of characters  
             // of stringToPrint that will fit within the bounds of the page.
-            e.Graphics.MeasureString(_testText, this.Font,
+            e.Graphics.MeasureString(_printoutText, this.Font,
                 e.MarginBounds.Size, StringFormat.GenericTypographic,
                 out charactersOnPage, out linesPerPage);
 
             // Draws the string within the bounds of the page
-            e.Graphics.DrawString(_testText, this.Font, Brushes.Black,
+            e.Graphics.DrawString(_printoutText, this.Font, Brushes.Black,
             e.MarginBounds, StringFormat.GenericTypographic);
 
             // Remove the portion of the string that has been printed.
-            _testText = _testText.Substring(charactersOnPage);
+            _printoutText = _printoutText.Substring(charactersOnPage);
 
             // Check to see if more pages are to be printed.
-            e.HasMorePages = (_testText.Length > 0);
+            e.HasMorePages = (_printoutText.Length > 0);
         }
 
         private void ReconciliationForm_Load(object sender, EventArgs e)
@@ -589,9 +589,9 @@ namespace DagsAvslut
 
             bamboraHelp.PerformReconciliation(this, cboMultiIDs.Text);
 
-            // The Bambora helper is expected to add to _testText through Print. The print dialog
+            // The Bambora helper is expected to add to _printoutText through Print. The print dialog
             // is offered only if some report text came back.
-            if(_testText != string.Empty)
+            if(_printoutText != string.Empty)
             {
                 PrintReceipt();
             }

@@ -213,7 +213,7 @@ namespace DagsAvslut.Tests
                 main.PrintReceipt();
 
                 Assert.True(pages > 1);
-                Assert.Equal("", User.Field<string>(main, "_testText"));
+                Assert.Equal("", User.Field<string>(main, "_printoutText"));
             }
         }
     }
