@@ -206,7 +206,7 @@ namespace DagsAvslut
                 case "SettleResponse":
                     // The settle response only records its outcome; the wait in Settle is released
                     // later, by the closing DialogRequest.
-                    _runMaintenance = response.MaintenanceStatus > 0 ? true : false;
+                    _runMaintenance = response.MaintenanceStatus > 0;
                     _transactionResult = GetTransactionResult(response.TransactionResult);
                     break;
 
@@ -243,7 +243,7 @@ namespace DagsAvslut
             }
             else
             {
-                return (TransactionResult)(short)result.Value;
+                return (TransactionResult)result.Value;
             }
         }
 
@@ -493,10 +493,10 @@ namespace DagsAvslut
                     return "300 – network error";
                 case 301:
                     return "301 – network timeout";
-                case 999:
+                case (int)ErrorCodes.NoResponse:
                     return "No response from terminal during initilization.";
                 default:
-                    return "Error " + code + " occured."; ;
+                    return "Error " + code + " occured.";
             }
         }
         #endregion
@@ -546,7 +546,6 @@ namespace DagsAvslut
 
         private void HandleReceiptResponse(Response response)
         {
-            string receiptString = "";
             // The receipt text is found by property name; the first non-null ReceiptData value
             // replaces _receipt.
             var propertyInfos = response.GetType().GetProperties();
@@ -560,8 +559,7 @@ namespace DagsAvslut
 
                     if (propertyInfo.Name == "ReceiptData")
                     {
-                        receiptString = (String)value;
-                        _receipt = FormatReceipt(receiptString);
+                        _receipt = FormatReceipt((String)value);
                         return;
                     }
                 }
@@ -606,8 +604,8 @@ namespace DagsAvslut
         /// </summary>
         private bool EndOfTransactionReceived(Transaction transaction)
         {
-            bool transationId = false;
-            bool transactionComponentStatus = false;
+            bool dialogIdMatches = false;
+            bool dialogTypeMatches = false;
             var propertyInfos = transaction.GetType().GetProperties();
 
             foreach (var propertyInfo in propertyInfos)
@@ -621,19 +619,19 @@ namespace DagsAvslut
                         // other than int never matches.
                         if (value.Equals(139))
                         {
-                            transationId = true;
+                            dialogIdMatches = true;
                         }
                     }
                     if (propertyInfo.Name == "DialogType")
                     {
                         if (value.Equals(8))
                         {
-                            transactionComponentStatus = true;
+                            dialogTypeMatches = true;
                         }
                     }
                 }
             }
-            return transationId && transactionComponentStatus;
+            return dialogIdMatches && dialogTypeMatches;
         }
     }
 }

@@ -180,7 +180,7 @@ namespace DagsAvslut
                 case 160:
                     return "160: Error setting communication timeouts";
                 default:
-                    return "Error " + code + " occured."; ;
+                    return "Error " + code + " occured.";
             }
         }
 
